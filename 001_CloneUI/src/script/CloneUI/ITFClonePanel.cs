@@ -1,5 +1,5 @@
 using System.Net.Mime;
-using FTSystem;
+using FThory;
 using Microsoft.Win32.SafeHandles;
 using UnityEngine;
 
