@@ -166,6 +166,34 @@ public class FThoryTests
     }
 
     [Fact]
+    public void APaperFromTheWrongOrCollectedListHasTheCountAskedForAtMostTheList()
+    {
+        Bank(new[] { "Judge2", "Single2" }, new[] { "Judge1", "Single1", "Multi1" });
+        FTest test = new FTest();
+        test.SetWrongTestQuestion(2, false);
+        Assert.Equal(2, test.fdata_subject.Count);
+        Assert.Equal(2, test.fdata_answer.Count);
+        Assert.Contains(test.fdata_subject[0].ID, FThorySystem.system_data.fdata_listwrong);
+        Assert.NotEqual(test.fdata_subject[0], test.fdata_subject[1]);
+        test.SetWrongTestQuestion(9, true);
+        Assert.Equal(3, test.fdata_subject.Count);
+        test.SetCollectTestQuestion(1, true);
+        Assert.Single(test.fdata_subject);
+    }
+
+    [Fact]
+    public void AChapterOfTheCollectedOrWrongListHoldsOnlyThatChapter()
+    {
+        Bank(new[] { "Judge1", "Judge2", "Single2" }, new[] { "Multi1", "Single2" });
+        FTest test = new FTest();
+        test.SetCollectTestQuestionBySection(1);
+        Assert.Equal(new List<FSubject> { FThorySystem.GetSubject("Judge2"), FThorySystem.GetSubject("Single2") }, test.fdata_subject);
+        test.SetWrongTestQuestionBySection(0);
+        Assert.Equal(new List<FSubject> { FThorySystem.GetSubject("Multi1") }, test.fdata_subject);
+        Assert.Equal(new List<string> { "" }, test.fdata_answer);
+    }
+
+    [Fact]
     public void AnExamPaperTakesDistinctQuestionsOfEachKindAndItsTimeRunsOut()
     {
         Bank(new string[0], new string[0]);

@@ -127,6 +127,24 @@ public class TheoryManagerTests : IDisposable
     }
 
     [Fact]
+    public void AMultiAnswerTakesTheLettersAndNumberOfItsOwnQuestion()
+    {
+        Click("ChapterPractice", "InfoButton1", "Block16", "oa", "Next", "ob", "Pre", "oc");
+        Assert.Equal("17\nAC", Text("Block16"));
+        Assert.Equal("18\nB", Text("Block17"));
+        Click("LookAnswer");
+        Assert.Equal("AC", Text("youanswer"));
+    }
+
+    [Fact]
+    public void TheLookAnswerButtonIsResetOnAnotherQuestion()
+    {
+        Click("ChapterPractice", "InfoButton0", "yes", "Block3");
+        Assert.False(Shown("Answerpanel"));
+        Assert.Equal("查看答案", Text("LookAnswer"));
+    }
+
+    [Fact]
     public void CollectedQuestionsAreListedByChapterPractisedAndCleared()
     {
         Click("ChapterPractice", "InfoButton1", "Block2", "Collect1");
@@ -143,6 +161,23 @@ public class TheoryManagerTests : IDisposable
         Click("Return", "Clear");
         Assert.Equal("共0题", Text("InfoButton1/Label2"));
         Assert.DoesNotContain("Judge", Saved("Collect.xml"));
+    }
+
+    [Fact]
+    public void UncollectingShowsTheQuestionAsNotCollected()
+    {
+        Click("ChapterPractice", "InfoButton0", "Collect1", "Collect1");
+        Assert.Equal("收藏此题", Text("Collect1"));
+        Assert.False(Shown("collecttag"));
+        Click("Collect1");
+        Assert.Contains("Judge001", Saved("Collect.xml"));
+    }
+
+    [Fact]
+    public void AChapterStartsWithNoAnswerFromTheChapterBefore()
+    {
+        Click("ChapterPractice", "InfoButton0", "Block7", "yes", "Return", "InfoButton1", "Block7", "LookAnswer");
+        Assert.Equal("", Text("youanswer"));
     }
 
     [Fact]

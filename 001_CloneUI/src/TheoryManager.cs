@@ -138,6 +138,7 @@ public class TheoryManager : MonoBehaviour
         Gird = GameObject.FindGameObjectWithTag("Gird").transform;
 
         curPanelId = 1;
+        testType = "ExaminationPractice";
         ChangeCheckSprite();
         FThorySystem.LoadFromXmlFromAsset("timu/exam");
         FThorySystem.LoadCollectData("settings/thory/Collect.xml");
@@ -894,6 +895,8 @@ public class TheoryManager : MonoBehaviour
             if (mFSubject is FDMultiSelect)
             {
                 string scls = tlabel.text;
+                multianser = mFTest.GetAnswer(mFTest.currentIndex);
+                strid = (mFTest.currentIndex + 1) + "\n";
                 if (!scls.Contains("A") && !scls.Contains("B") && !scls.Contains("C") && !scls.Contains("D") && !scls.Contains("\n"))
                 {
                     strid = scls + "\n";
@@ -1052,6 +1055,9 @@ public class TheoryManager : MonoBehaviour
     //每个题目更新收藏和未收藏
     void UpdateCollectPotice()
     {
+        collecttag.SetActive(false);
+        collect1.text = "收藏此题";
+        collect2.text = "收藏此题";
         for (int i = 0; i < FThorySystem.system_data.fdata_listcollect.Count; i++)
         {
             if (mFSubject.ID == FThorySystem.system_data.fdata_listcollect[i])

@@ -338,7 +338,7 @@ namespace FThory
             if (FThorySystem.system_data.fdata_listwrong.Count < nErrorCount) nErrorCount = FThorySystem.system_data.fdata_listwrong.Count;
             List<string> lsubjects = FThorySystem.system_data.fdata_listwrong;
             int max = lsubjects.Count;
-            while (lquestions.Count < max)
+            while (lquestions.Count < nErrorCount)
             {
                 int nr = UnityEngine.Random.Range(0, max);
                 if (nr < max)
@@ -381,7 +381,7 @@ namespace FThory
             foreach (string nr in lsubjects)
             {
                 FSubject subject = FThorySystem.GetSubject(nr);
-                if (subject != null)
+                if (subject != null && subject.type == nType)
                 {
                     lquestions.Add(subject);
                 }
@@ -402,7 +402,7 @@ namespace FThory
             foreach (string nr in lsubjects)
             {
                 FSubject subject = FThorySystem.GetSubject(nr);
-                if (subject != null)
+                if (subject != null && subject.type == nType)
                 {
                     lquestions.Add(subject);
                 }
@@ -421,7 +421,7 @@ namespace FThory
             if (nCollectCount <= 0) return;
             if (FThorySystem.system_data.fdata_listcollect.Count < nCollectCount) nCollectCount = FThorySystem.system_data.fdata_listcollect.Count;
             int max = FThorySystem.system_data.fdata_listcollect.Count;
-            while (lquestions.Count < max)
+            while (lquestions.Count < nCollectCount)
             {
                 int nr = UnityEngine.Random.Range(0, max);
                 if (nr < max)
@@ -463,6 +463,7 @@ namespace FThory
             fdata_subject = lquestions;
 
             // 初始化答题栏
+            fdata_answer.Clear();
             while (fdata_answer.Count < fdata_subject.Count) fdata_answer.Add("");
         }
 
