@@ -92,12 +92,12 @@ namespace UnityEngine
 
     public class Texture : Object { }
 
+    // nothing is played: no renderer is rebuilt
     public class MovieTexture : Texture
     {
         public bool loop;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
     }
 
     public class Component : Object
