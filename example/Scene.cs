@@ -22,7 +22,11 @@ public static class Scene
     // a button whose UIButtonMessage sends function to the root, labelled with text
     static GameObject Button(GameObject parent, string name, string function, string text)
     {
-        GameObject go = Add(parent, name);
+        return Button(Add(parent, name), function, text);
+    }
+
+    static GameObject Button(GameObject go, string function, string text)
+    {
         if (text != null) go.AddComponent<UILabel>().text = text;
         UIButtonMessage message = go.AddComponent<UIButtonMessage>();
         message.target = root;
@@ -42,10 +46,7 @@ public static class Scene
         GameObject go = Add(parent, name);
         UICheckbox box = go.AddComponent<UICheckbox>();
         box.radioButtonRoot = parent.transform;
-        go.AddComponent<UILabel>().text = text;
-        UIButtonMessage message = go.AddComponent<UIButtonMessage>();
-        message.target = root;
-        message.functionName = "ChangeTestInfoTitle";
+        Button(go, "ChangeTestInfoTitle", text);
         return box;
     }
 
