@@ -246,6 +246,12 @@ public class TheoryManagerTests : IDisposable
         Click("Button1");
         Assert.True(Shown("TrafficFlags"));
         Assert.False(Shown("Topic") || Shown("TestMessageBox"));
+
+        // left for practice, the questions show their answers again
+        Click("SimulationTest", "Start", "ExaminationPractice", "Button1", "ChapterPractice", "InfoButton1");
+        Click(WrongButton());
+        Assert.Equal("A_03", Sprite("Block0"));
+        Assert.True(Shown("Answerpanel"));
     }
 
     [Fact]
@@ -368,6 +374,12 @@ public class TheoryManagerTests : IDisposable
         Assert.Equal(new[] { "提示", "内容" }, new[] { Text("MessageBox1/title"), Text("MessageBox1/message") });
         Click("Button");
         Assert.False(Shown("MessageBox1"));
+        ITFMessageBox first = ITFMessageBox.alert("提示", "一");
+        ITFMessageBox.alert("提示", "二");
+        first.transform.FindChild("Button").gameObject.SendMessage("OnClick");
+        Program.Do("wait 0");
+        Assert.Equal("二", Text("MessageBox1/message"));
+        ITFMessageBox.DestoryTip();
 
         ITFMessageBox.alert("提示", "内容", "Yes", "No");
         Click("Button2");

@@ -502,6 +502,7 @@ public class TheoryManager : MonoBehaviour
         backId = BackId.MainTheory;
 
         curPanel.SetActive(true);
+        if (curPanel == ExaminationPraticepanel) testType = "ExaminationPractice";
 
     }
     void ChangeCheckSprite()

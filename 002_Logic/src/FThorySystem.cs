@@ -312,7 +312,7 @@ namespace FThory
                 int index;
                 while (lquestions.Count > 0)
                 {
-                    index = UnityEngine.Random.Range(0, lquestions.Count - 1);
+                    index = UnityEngine.Random.Range(0, lquestions.Count);
                     s = lquestions[index];
                     fdata_subject.Add(s);
                     lquestions.Remove(s);
@@ -357,7 +357,7 @@ namespace FThory
                 FSubject s;
                 while (lquestions.Count > 0)
                 {
-                    index = UnityEngine.Random.Range(0, lquestions.Count - 1);
+                    index = UnityEngine.Random.Range(0, lquestions.Count);
                     s = lquestions[index];
                     fdata_subject.Add(s);
                     lquestions.Remove(s);
@@ -437,7 +437,7 @@ namespace FThory
                 FSubject s;
                 while (lquestions.Count > 0)
                 {
-                    index = UnityEngine.Random.Range(0, lquestions.Count - 1);
+                    index = UnityEngine.Random.Range(0, lquestions.Count);
                     s = lquestions[index];
                     fdata_subject.Add(s);
                     lquestions.Remove(s);
@@ -454,6 +454,7 @@ namespace FThory
         }
         public void SetTestQuestionBySection(int nType)
         {
+            currentIndex = 0;
             List<FSubject> lquestions = new List<FSubject>();
             lquestions = FThorySystem.GetAllJudgeByType(nType);
             foreach (FSubject sub in FThorySystem.GetAllSingleByType(nType)) lquestions.Add(sub);
@@ -510,7 +511,7 @@ namespace FThory
                 return "很抱歉您没有通过驾驶员考试，特授予您很不光荣的称号：";
             }
             else
-                return "很抱歉您没有通过驾驶员考试，特授予您很不光荣的称号：";
+                return "恭喜您通过驾驶员考试，特授予您光荣的称号：";
         }
 
 

@@ -50,7 +50,7 @@ public class ITFMessageBox : MonoBehaviour {
     public void ClickEvent()
     {
         Debug.Log("destory");
-        Destroy(messagebos.gameObject);
+        Destroy(gameObject);
     }
 
     public static void DestoryTip()

@@ -331,6 +331,7 @@ namespace FThory
 
         static protected void LoadJudge(XmlNode root)
         {
+            if (root == null) return;
             XmlNodeList item_list = root.ChildNodes;
 
             foreach (XmlNode item in item_list)
@@ -368,6 +369,7 @@ namespace FThory
 
         static protected void LoadSingleSelect(XmlNode root)
         {
+            if (root == null) return;
             XmlNodeList item_list = root.ChildNodes;
 
             foreach (XmlNode item in item_list)
@@ -381,7 +383,7 @@ namespace FThory
                     XmlNodeList itemdata_list = xmlitem.ChildNodes;
                     foreach (XmlNode itemdata in itemdata_list)
                     {
-                        XmlElement itemCHild = (XmlElement)itemdata;
+                        XmlNode itemCHild = itemdata;
 
                         if (itemCHild.Name.Equals("题目文字内容")) fdsingle.title = itemCHild.InnerText;
                         if (itemCHild.Name.Equals("题目图片内容")) fdsingle.url_pic = itemCHild.InnerText;
@@ -418,6 +420,7 @@ namespace FThory
 
         static protected void LoadMultiSelect(XmlNode root)
         {
+            if (root == null) return;
             XmlNodeList item_list = root.ChildNodes;
 
             foreach (XmlNode item in item_list)
@@ -431,7 +434,7 @@ namespace FThory
                     XmlNodeList itemdata_list = xmlitem.ChildNodes;
                     foreach (XmlNode itemdata in itemdata_list)
                     {
-                        XmlElement itemCHild = (XmlElement)itemdata;
+                        XmlNode itemCHild = itemdata;
 
                         if (itemCHild.Name.Equals("题目文字内容")) fdMulti.title = itemCHild.InnerText;
                         if (itemCHild.Name.Equals("题目图片内容")) fdMulti.url_pic = itemCHild.InnerText;
