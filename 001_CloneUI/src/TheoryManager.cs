@@ -1548,7 +1548,6 @@ public class TheoryManager : MonoBehaviour
     void LookTrafficRuleInfo(GameObject obj)
     {
         int id = int.Parse(obj.name.Substring(10));
-        ITFInfoFrame mInfo = new ITFInfoFrame();
 
         switch (id)
         {

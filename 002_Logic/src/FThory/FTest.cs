@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using System.Security.Cryptography;
 using System.Linq;
 
 namespace FThory

@@ -383,17 +383,15 @@ namespace FThory
                     XmlNodeList itemdata_list = xmlitem.ChildNodes;
                     foreach (XmlNode itemdata in itemdata_list)
                     {
-                        XmlNode itemCHild = itemdata;
+                        if (itemdata.Name.Equals("题目文字内容")) fdsingle.title = itemdata.InnerText;
+                        if (itemdata.Name.Equals("题目图片内容")) fdsingle.url_pic = itemdata.InnerText;
+                        if (itemdata.Name.Equals("题目视频内容")) fdsingle.url_video = itemdata.InnerText;
 
-                        if (itemCHild.Name.Equals("题目文字内容")) fdsingle.title = itemCHild.InnerText;
-                        if (itemCHild.Name.Equals("题目图片内容")) fdsingle.url_pic = itemCHild.InnerText;
-                        if (itemCHild.Name.Equals("题目视频内容")) fdsingle.url_video = itemCHild.InnerText;
+                        if (itemdata.Name.Equals("分值")) fdsingle.score = int.Parse(itemdata.InnerText);
 
-                        if (itemCHild.Name.Equals("分值")) fdsingle.score = int.Parse(itemCHild.InnerText);
-
-                        if (itemCHild.Name.Equals("选项"))
+                        if (itemdata.Name.Equals("选项"))
                         {
-                            XmlNodeList childschild = itemCHild.ChildNodes;
+                            XmlNodeList childschild = itemdata.ChildNodes;
                             foreach (XmlNode childsItem in childschild)
                             {
                                 if (childsItem.Name.Equals("optionA")) fdsingle.optionA = childsItem.InnerText;
@@ -404,9 +402,9 @@ namespace FThory
                             }
                         }
 
-                        if (itemCHild.Name.Equals("答案")) fdsingle.answer = itemCHild.InnerText;
-                        if (itemCHild.Name.Equals("讲解")) fdsingle.explain = itemCHild.InnerText;
-                        if (itemCHild.Name.Equals("类型")) fdsingle.type = int.Parse(itemCHild.InnerText);
+                        if (itemdata.Name.Equals("答案")) fdsingle.answer = itemdata.InnerText;
+                        if (itemdata.Name.Equals("讲解")) fdsingle.explain = itemdata.InnerText;
+                        if (itemdata.Name.Equals("类型")) fdsingle.type = int.Parse(itemdata.InnerText);
 
                     }
                     system_data.AddSingleSelect(fdsingle);
@@ -434,17 +432,15 @@ namespace FThory
                     XmlNodeList itemdata_list = xmlitem.ChildNodes;
                     foreach (XmlNode itemdata in itemdata_list)
                     {
-                        XmlNode itemCHild = itemdata;
+                        if (itemdata.Name.Equals("题目文字内容")) fdMulti.title = itemdata.InnerText;
+                        if (itemdata.Name.Equals("题目图片内容")) fdMulti.url_pic = itemdata.InnerText;
+                        if (itemdata.Name.Equals("题目视频内容")) fdMulti.url_video = itemdata.InnerText;
 
-                        if (itemCHild.Name.Equals("题目文字内容")) fdMulti.title = itemCHild.InnerText;
-                        if (itemCHild.Name.Equals("题目图片内容")) fdMulti.url_pic = itemCHild.InnerText;
-                        if (itemCHild.Name.Equals("题目视频内容")) fdMulti.url_video = itemCHild.InnerText;
+                        if (itemdata.Name.Equals("分值")) fdMulti.score = int.Parse(itemdata.InnerText);
 
-                        if (itemCHild.Name.Equals("分值")) fdMulti.score = int.Parse(itemCHild.InnerText);
-
-                        if (itemCHild.Name.Equals("选项"))
+                        if (itemdata.Name.Equals("选项"))
                         {
-                            XmlNodeList childschild = itemCHild.ChildNodes;
+                            XmlNodeList childschild = itemdata.ChildNodes;
                             foreach (XmlNode childsItem in childschild)
                             {
                                 if (childsItem.Name.Equals("optionA")) fdMulti.optionA = childsItem.InnerText;
@@ -455,9 +451,9 @@ namespace FThory
                             }
                         }
 
-                        if (itemCHild.Name.Equals("答案")) fdMulti.answer = itemCHild.InnerText;
-                        if (itemCHild.Name.Equals("讲解")) fdMulti.explain = itemCHild.InnerText;
-                        if (itemCHild.Name.Equals("类型")) fdMulti.type = int.Parse(itemCHild.InnerText);
+                        if (itemdata.Name.Equals("答案")) fdMulti.answer = itemdata.InnerText;
+                        if (itemdata.Name.Equals("讲解")) fdMulti.explain = itemdata.InnerText;
+                        if (itemdata.Name.Equals("类型")) fdMulti.type = int.Parse(itemdata.InnerText);
 
                     }
                     system_data.AddMultiSelect(fdMulti);

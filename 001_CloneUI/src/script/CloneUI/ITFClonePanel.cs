@@ -1,6 +1,3 @@
-using System.Net.Mime;
-using FThory;
-using Microsoft.Win32.SafeHandles;
 using UnityEngine;
 
 public class ITFClonePanel

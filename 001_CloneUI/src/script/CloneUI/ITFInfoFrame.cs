@@ -1,6 +1,3 @@
-using System.Net.Mime;
-using FThory;
-using Microsoft.Win32.SafeHandles;
 using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
@@ -37,8 +34,7 @@ public class ITFInfoFrame
         lsXmlData.Clear();
         foreach (XmlElement node in root.ChildNodes) //遍历所有子节点  
         {   
-            XmlNode identity = (node as XmlNode).SelectSingleNode(key1); 
-            XmlNode target = (node as XmlNode).SelectSingleNode(key2);
+            XmlNode target = node.SelectSingleNode(key2);
            lsXmlData.Add(target.InnerText);
        }
    }
@@ -69,13 +65,13 @@ public class ITFInfoFrame
         {
             LabelText tempLabelText = new LabelText();
            
-            XmlNode target = (node as XmlNode).SelectSingleNode(key2);
+            XmlNode target = node.SelectSingleNode(key2);
             tempLabelText.text1 = target.InnerText;
 
-            XmlNode target1 = (node as XmlNode).SelectSingleNode(key3);
+            XmlNode target1 = node.SelectSingleNode(key3);
             tempLabelText.text2 = target1.InnerText;
 
-            XmlNode target2 = (node as XmlNode).SelectSingleNode(key4);
+            XmlNode target2 = node.SelectSingleNode(key4);
             tempLabelText.text3 = target2.InnerText;
 
              lsLabelText.Add(tempLabelText);
@@ -273,9 +269,7 @@ public class ITFInfoFrame
         go.transform.localPosition = Vector3.zero;
 
         UILabel tempLabel = go.GetComponentInChildren<UILabel>();
-        int curPageCount = str.Count;
-        string tempstr = str[curPage-1];
-        tempLabel.text = tempstr;
+        tempLabel.text = str[curPage-1];
     }
 
     public class LabelText
