@@ -895,12 +895,12 @@ public class TheoryManager : MonoBehaviour
             //多个选择选择的方法
             if (mFSubject is FDMultiSelect)
             {
-                string scls = tlabel.text;
+                string oldText = tlabel.text;
                 multianser = mFTest.GetAnswer(mFTest.currentIndex);
                 strid = (mFTest.currentIndex + 1) + "\n";
-                if (!scls.Contains("A") && !scls.Contains("B") && !scls.Contains("C") && !scls.Contains("D") && !scls.Contains("\n"))
+                if (!oldText.Contains("A") && !oldText.Contains("B") && !oldText.Contains("C") && !oldText.Contains("D") && !oldText.Contains("\n"))
                 {
-                    strid = scls + "\n";
+                    strid = oldText + "\n";
                     tlabel.transform.localScale = new Vector3(22, 24, 0);
                 }
                 else
@@ -929,12 +929,12 @@ public class TheoryManager : MonoBehaviour
 
                 mFTest.AnswerQuestion(mFTest.currentIndex, tlabel.text.Substring(strid.Length));
 
-                string cls = tlabel.text;
-                if (!cls.Contains("A") || !cls.Contains("B") || !cls.Contains("C") || !cls.Contains("D"))
+                string newText = tlabel.text;
+                if (!newText.Contains("A") || !newText.Contains("B") || !newText.Contains("C") || !newText.Contains("D"))
                 {
                     tlabel.transform.localScale = new Vector3(22, 24, 0);
                 }
-                if (cls.Contains("A") || cls.Contains("B") || cls.Contains("C") || cls.Contains("D"))
+                if (newText.Contains("A") || newText.Contains("B") || newText.Contains("C") || newText.Contains("D"))
                 {
                     tlabel.transform.localScale = new Vector3(12, 14, 0);
                 }
@@ -1031,20 +1031,20 @@ public class TheoryManager : MonoBehaviour
         string[] ansArr = new string[] { string.Empty, string.Empty, string.Empty, string.Empty };
         for (int i = 0; i < strAns.Length; i++)
         {
-            string mlls = strAns.Substring(i, 1);
-            switch (mlls)
+            string letter = strAns.Substring(i, 1);
+            switch (letter)
             {
                 case "A":
-                    ansArr[0] = mlls;
+                    ansArr[0] = letter;
                     break;
                 case "B":
-                    ansArr[1] = mlls;
+                    ansArr[1] = letter;
                     break;
                 case "C":
-                    ansArr[2] = mlls;
+                    ansArr[2] = letter;
                     break;
                 case "D":
-                    ansArr[3] = mlls;
+                    ansArr[3] = letter;
                     break;
                 default:
                     break;
