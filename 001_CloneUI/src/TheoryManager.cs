@@ -126,7 +126,7 @@ public class TheoryManager : MonoBehaviour
     int total;
     int totalPage;
     int curPage;
-    int row;
+    int countPerPage;
     UILabel PageInfo;
     ITFInfoFrame mTrafficDetail;
     TrafficSignInfo EventTrafficSignInfo;
@@ -1399,47 +1399,47 @@ public class TheoryManager : MonoBehaviour
 
     void LoadTrafficFlagsDetailInfoType1(string pathName)
     {
-        row = 9;
+        countPerPage = 9;
         if (curPage == 0)
         {
             mTrafficDetail = new ITFInfoFrame();
             mTrafficDetail.LoadXMLFile("traffic/" + pathName, "order", "text");
             total = mTrafficDetail.lsXmlData.Count;
-            totalPage = Mathf.CeilToInt((float)total / (float)row);
+            totalPage = Mathf.CeilToInt((float)total / (float)countPerPage);
             curPage = 1;
             ClonePageObject("ChangeTrafficFlagsPage");
         }
-        mTrafficDetail.ShowInfoDetail("traffic/" + pathName + "/", Gird, Vector3.zero, row, 3, 270, 185, 140, 120, mTrafficDetail.lsXmlData, curPage);
+        mTrafficDetail.ShowInfoDetail("traffic/" + pathName + "/", Gird, Vector3.zero, countPerPage, 3, 270, 185, 140, 120, mTrafficDetail.lsXmlData, curPage);
         EventTrafficSignInfo = LoadTrafficFlagsDetailInfoType1;
     }
     void LoadTrafficFlagsDetailInfoType2(string pathName)
     {
-        row = 2;
+        countPerPage = 2;
         if (curPage == 0)
         {
             mTrafficDetail = new ITFInfoFrame();
             mTrafficDetail.LoadXMLFile("traffic/" + pathName, "order", "text");
             total = mTrafficDetail.lsXmlData.Count;
-            totalPage = Mathf.CeilToInt((float)total / (float)row);
+            totalPage = Mathf.CeilToInt((float)total / (float)countPerPage);
             curPage = 1;
             ClonePageObject("ChangeTrafficFlagsPage");
         }
-        mTrafficDetail.ShowInfoDetail("traffic/" + pathName + "/", Gird, new Vector3(260, -50, 0), row, 1, 512, 230, 512, 128, mTrafficDetail.lsXmlData, curPage);
+        mTrafficDetail.ShowInfoDetail("traffic/" + pathName + "/", Gird, new Vector3(260, -50, 0), countPerPage, 1, 512, 230, 512, 128, mTrafficDetail.lsXmlData, curPage);
         EventTrafficSignInfo = LoadTrafficFlagsDetailInfoType2;
     }
     void LoadTrafficFlagsDetailInfoType3(string pathName)
     {
-        row = 1;
+        countPerPage = 1;
         if (curPage == 0)
         {
             mTrafficDetail = new ITFInfoFrame();
             mTrafficDetail.LoadXMLFile("traffic/" + pathName, "order", "text");
             total = mTrafficDetail.lsXmlData.Count;
-            totalPage = Mathf.CeilToInt((float)total / (float)row);
+            totalPage = Mathf.CeilToInt((float)total / (float)countPerPage);
             curPage = 1;
             ClonePageObject("ChangeTrafficFlagsPage");
         }
-        mTrafficDetail.ShowInfoDetail("traffic/" + pathName + "/", Gird, new Vector3(260, -180, 0), row, 1, 512, 000, 512, 400, mTrafficDetail.lsXmlData, curPage);
+        mTrafficDetail.ShowInfoDetail("traffic/" + pathName + "/", Gird, new Vector3(260, -180, 0), countPerPage, 1, 512, 000, 512, 400, mTrafficDetail.lsXmlData, curPage);
         EventTrafficSignInfo = LoadTrafficFlagsDetailInfoType3;
     }
 
@@ -1468,17 +1468,17 @@ public class TheoryManager : MonoBehaviour
     }
     void LoadPoliceSignDetailInfo()//手势信号
     {
-        row = 1;
+        countPerPage = 1;
         if (curPage == 0)
         {
             mTrafficDetail = new ITFInfoFrame();
             mTrafficDetail.LoadXMLFile("handgestures/handgestures", "order", "title", "text1", "text2");
             total = mTrafficDetail.lsLabelText.Count;
-            totalPage = Mathf.CeilToInt((float)total / (float)row);
+            totalPage = Mathf.CeilToInt((float)total / (float)countPerPage);
             curPage = 1;
             ClonePageObject("ChangePoliceSignsPage");
         }
-        mTrafficDetail.ShowInfoDetail("handgestures/", Gird, new Vector3(260, -100, 0), row, 1, 512, 000, 256, 256, mTrafficDetail.lsLabelText, curPage);
+        mTrafficDetail.ShowInfoDetail("handgestures/", Gird, new Vector3(260, -100, 0), countPerPage, 1, 512, 000, 256, 256, mTrafficDetail.lsLabelText, curPage);
     }
 
     void ChangePoliceSignsPage(GameObject obj)
@@ -1507,17 +1507,17 @@ public class TheoryManager : MonoBehaviour
 
     void LoadAccidentGraphicDetailInfo()//事故图示
     {
-        row = 1;
+        countPerPage = 1;
         if (curPage == 0)
         {
             mTrafficDetail = new ITFInfoFrame();
             mTrafficDetail.LoadXMLFile("accident/accident", "order", "text");
             total = mTrafficDetail.lsXmlData.Count;
-            totalPage = Mathf.CeilToInt((float)total / (float)row);
+            totalPage = Mathf.CeilToInt((float)total / (float)countPerPage);
             curPage = 1;
             ClonePageObject("ChangeAccidentGraphicPage");
         }
-        mTrafficDetail.ShowInfoDetail("accident/", Gird, new Vector3(260, -160, 0), row, 1, 512, 000, 512, 256, mTrafficDetail.lsXmlData, curPage);
+        mTrafficDetail.ShowInfoDetail("accident/", Gird, new Vector3(260, -160, 0), countPerPage, 1, 512, 000, 512, 256, mTrafficDetail.lsXmlData, curPage);
     }
 
     void ChangeAccidentGraphicPage(GameObject obj)

@@ -124,8 +124,8 @@ public class ITFInfoFrame
         //科目1,详细介绍
         GameObject subjectPrefab = Resources.Load("Prefabs/UI/DetailInfo1") as GameObject;
         int listCount = lsStr.Count;//本科目总共几个题
-        int UITopicTypeCount = Mathf.CeilToInt(listCount / ((float)totalCount));
-        if (curPage <= UITopicTypeCount - 1)
+        int pageCount = Mathf.CeilToInt(listCount / ((float)totalCount));
+        if (curPage <= pageCount - 1)
         {
             curtotal = totalCount;
         }
@@ -166,8 +166,8 @@ public class ITFInfoFrame
         //科目1,详细介绍
         GameObject subjectPrefab = Resources.Load("Prefabs/UI/DetailInfo2") as GameObject;
         int listCount = lsStr.Count;//本科目总共几个题
-        int UITopicTypeCount = Mathf.CeilToInt(listCount / ((float)totalCount));
-        if (curPage <= UITopicTypeCount - 1)
+        int pageCount = Mathf.CeilToInt(listCount / ((float)totalCount));
+        if (curPage <= pageCount - 1)
         {
             curtotal = totalCount;
         }
